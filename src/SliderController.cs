@@ -72,7 +72,7 @@ namespace Medicio.PL.Areas.Dashboard.Controllers
             // the current image can still pass.
             if (vm.Image == null)
                 ModelState.Remove("Image");
-            else
+            else if (ModelState.IsValid)
             {
                 // The old file is removed before the new one is stored, and the new name goes into
                 // the view model so the mapping below copies it onto the entity.

@@ -74,7 +74,7 @@ namespace Medicio.PL.Areas.Dashboard.Controllers
             // picture can be kept and validation still succeed.
             if (vm.Image == null)
                 ModelState.Remove("Image");
-            else
+            else if (ModelState.IsValid)
             {
                 // The previous file is deleted before the new upload, and the new name is put on
                 // the view model for the mapping to carry over.

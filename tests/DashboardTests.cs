@@ -83,6 +83,13 @@ namespace Medicio.Tests
             Assert.Equal(oldName, (string)Rows(kind).Last().ImageName);
             Assert.True(Stored(kind, oldName));
 
+            controller = Controller(kind);
+            controller.ModelState.AddModelError("Description", "Invalid");
+            var form = Form(kind, true, (int)row.Id, oldName);
+            Assert.IsType<ViewResult>(controller.Edit(form));
+            Assert.Equal(oldName, (string)form.ImageName);
+            Assert.True(Stored(kind, oldName));
+
             Controller(kind).Edit(Form(kind, true, (int)row.Id, oldName));
             string newName = Rows(kind).Last().ImageName;
             Assert.NotEqual(oldName, newName);
