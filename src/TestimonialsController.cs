@@ -2,7 +2,6 @@ using AutoMapper;
 using landing.PL.Helpers;
 using Medicio.DAL.Models;
 using Medicio.DLL.Data;
-using Medicio.PL.Areas.Dashboard.ViewModels.SliderVIMO;
 using Medicio.PL.Areas.Dashboard.ViewModels.TestimonialsVIMO;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
